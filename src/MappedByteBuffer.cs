@@ -85,6 +85,7 @@ namespace NIO
             // Setting the length to the array's size drops any old bytes past that size before the
             // write.
             BaseStream.SetLength(buffer.Length);
+            BaseStream.Seek(0, SeekOrigin.Begin);
             BaseStream.Write(buffer, 0, buffer.Length);
             BaseStream.Seek(0, SeekOrigin.Begin);
 

@@ -44,10 +44,11 @@ public class MappedByteBufferTests
     }
 
     [Fact]
-    public void ReloadAfterALongerLoadLeavesExactlyTheNewBytes()
+    public void ReloadAfterALongerLoadAndAPartReadLeavesExactlyTheNewBytes()
     {
-        var buffer = new MappedByteBuffer().Load(new byte[] { 1, 2, 3, 4 }).Reload(new byte[] { 9, 9 });
-        Assert.Equal(new byte[] { 9, 9 }, buffer.BaseStream.ToArray());
+        var buffer = new MappedByteBuffer().Load(new byte[] { 1, 2, 3, 4 });
+        buffer.BaseStream.Position = 2;
+        Assert.Equal(new byte[] { 9, 9 }, buffer.Reload(new byte[] { 9, 9 }).BaseStream.ToArray());
     }
 
     [Fact]
