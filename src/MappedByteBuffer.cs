@@ -25,7 +25,7 @@ namespace NIO
         }
         public override ByteBuffer Force()
         {
-            Close();
+            BaseStream.Flush();
             return this;
         }
 

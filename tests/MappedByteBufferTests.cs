@@ -52,11 +52,11 @@ public class MappedByteBufferTests
     }
 
     [Fact]
-    public void ForceClosesTheStreamAndReturnsTheSameBuffer()
+    public void ForceReturnsTheSameBufferStillUsable()
     {
         var buffer = new MappedByteBuffer();
         Assert.Same(buffer, buffer.Force());
-        Assert.False(buffer.BaseStream.CanRead);
+        Assert.Equal(new byte[] { 5 }, buffer.Load(new byte[] { 5 }).BaseStream.ToArray());
     }
 
     [Fact]
