@@ -42,7 +42,7 @@ namespace NIO
             {
                 var bytes = new byte[stream.Length];
 
-                stream.Read(bytes, 0, bytes.Length);
+                stream.ReadExactly(bytes, 0, bytes.Length);
                 BaseStream.Write(bytes, 0, bytes.Length);
 
                 BaseStream.Seek(0, SeekOrigin.Begin);
@@ -61,7 +61,7 @@ namespace NIO
 
             var bytes = new byte[stream.Length];
 
-            stream.Read(bytes, 0, bytes.Length);
+            stream.ReadExactly(bytes, 0, bytes.Length);
             BaseStream.Write(bytes, 0, bytes.Length);
             BaseStream.Seek(0, SeekOrigin.Begin);
 
